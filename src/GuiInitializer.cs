@@ -21,7 +21,7 @@ public class GuiInitializer : MonoBehaviour
 
     void Start()
     {
-        
+        SetGuiResolution();
     }
 
 

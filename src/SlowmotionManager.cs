@@ -14,6 +14,7 @@ public class SlowmotionManager : SingletonBehaviour<SlowmotionManager> {
 	
 	public void TriggerSlowmotion()
 	{
+		StartCoroutine(DoSlowmotion());
 	}
 	
 	private IEnumerator DoSlowmotion()

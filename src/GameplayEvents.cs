@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public static class GameplayEvents {
+	public delegate void SpawnHandler(Transform spawned);
+}
