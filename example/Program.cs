@@ -1,9 +1,22 @@
 using System;
 
+/// <summary>
+/// Starts the game in the console: one typed command a line, one status line after each.
+/// </summary>
 public static class Program
 {
     public static void Main(string[] args)
     {
-        Console.WriteLine("The console host is not written yet.");
+        var host = new Host(args);
+        string line;
+        while (!host.Ended && (line = Console.ReadLine()) != null)
+        {
+            string reply = host.Run(line);
+            if (reply != null)
+            {
+                Console.WriteLine(reply);
+            }
+        }
+        host.Quit();
     }
 }
