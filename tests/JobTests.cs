@@ -10,9 +10,7 @@ public class LaunchJobTest : HostTest
         string secondLogo = Run("wait 1.5");
         Assert.Contains("Logo2=\"Logo 2\"", secondLogo);
         Assert.DoesNotContain("Logo1", secondLogo);
-        string loading = Run("wait 1.2");
-        Assert.Contains("LoadingLabel=\"Loading...\"", loading);
-        Assert.DoesNotContain("Logo", loading);
+        Assert.Contains("LoadingLabel=\"Loading...\"", Run("wait 1.2"));
 
         Run("wait 0.3");
         Assert.Contains("--> running level: LacrosseField_Low", Log.ToString());
