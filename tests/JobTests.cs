@@ -210,3 +210,248 @@ public class DeathJobTest : HostTest
         Assert.False(health.IsDead);
     }
 }
+
+public class PauseJobTest : HostTest
+{
+    [Fact]
+    public void PauseStopsTimeAndLowersTheMusicAndTheMenuLeadsOnFromThere()
+    {
+        StartRound();
+        AudioSource music = MusicManager.Instance.audio;
+        Assert.DoesNotContain("InGame", Run("click Pause"));
+        Assert.Contains("PauseMenu [Resume Highscores Options Restart Unlock]", Run("wait 1.5"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(0.33f * 0.77f, music.volume, 3);
+
+        Assert.Contains("InGame [", Run("click Resume", "wait 1.5"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0.75f * 0.77f, music.volume, 3);
+
+        Assert.Contains("PauseMenu [", Run("key Escape", "wait 1"));
+        Assert.Contains("Options [", Run("click Options"));
+        Assert.Contains("PauseMenu [", Run("click Back"));
+        Assert.Contains("Purchase [", Run("click Highscores"));
+        Assert.Contains("PauseMenu [", Run("click Back"));
+        Assert.Contains("InGame [", Run("click Restart"));
+        Assert.InRange(ScoreManager.Instance.Score, 0f, 1f);
+
+        Assert.Contains("PauseMenu [", Run("wait 1", "suspend"));
+        Assert.Equal(0f, Time.timeScale);
+
+        Host.Quit();
+        Host = new Host();
+        Assert.Equal("ended", Run("wait 6", "key Escape"));
+        Assert.True(Host.Ended);
+    }
+}
+
+public class OptionsJobTest : HostTest
+{
+    [Fact]
+    public void MusicSettingsInstructionsAndCreditsWorkAndTheSettingsLast()
+    {
+        Assert.Contains("Options [Instructions Credits Back Unlock Music=on Volume=0.77]", Run("wait 6", "click Options"));
+        Run("check Music");
+        Assert.False(MusicManager.Instance.IsPlaying);
+        Assert.False(MusicManager.Instance.audio.isPlaying);
+        Run("check Music");
+        Assert.True(MusicManager.Instance.audio.isPlaying);
+        Run("slide Volume 0.5");
+        Assert.Equal(0.5f, MusicManager.Instance.Volume);
+        Assert.Equal(0.33f * 0.5f, MusicManager.Instance.audio.volume, 3);
+
+        Assert.Contains("Instruction [Continue]", Run("click Instructions"));
+        Assert.Contains("Options [", Run("click Continue"));
+        string credits = Run("click Credits");
+        Assert.Contains("Name=\"Runner team\" | Role=\"Design and code\"", credits);
+        Assert.Contains("Name=\"Field band\" | Role=\"Music\"", credits);
+        Run("click Website");
+        Assert.Contains("OpenURL: https://example.com/team", Log.ToString());
+        Assert.Contains("Options [", Run("click Back"));
+        Run("check Music");
+        Assert.Contains("MainMenu [", Run("click Back"));
+
+        Host.Quit();
+        Host = new Host();
+        Assert.Contains("Music=off Volume=0.50", Run("wait 6", "click Options"));
+        Assert.False(MusicManager.Instance.audio.isPlaying);
+    }
+}
+
+public class PurchaseJobTest : HostTest
+{
+    [Fact]
+    public void ThePurchaseWindowShowsThePriceAndTheStoresAnswerThenLeadsBack()
+    {
+        Run("wait 6");
+        string window = Run("click Highscores");
+        Assert.Contains("Purchase [Purchase Back]", window);
+        Assert.Contains("Price=\"[22CC22]Price unknown[-]\"", window);
+        string answer = Run("click Purchase");
+        Assert.Contains("MessageBox [Back] | Title=\"Purchase Failed\"", answer);
+        Assert.Contains("Message=\"The store is not available.\"", answer);
+        Assert.Contains("MainMenu [", Run("click Back"));
+        Assert.Contains("Purchase [", Run("click Unlock"));
+        Assert.Contains("MainMenu [", Run("click Back"));
+
+        StartRound();
+        Run("click Pause", "wait 1", "click Unlock", "click Purchase");
+        Assert.Contains("PauseMenu [", Run("click Back"));
+
+        Run("click Resume", "wait 1");
+        Assert.Contains("Purchase [", Run("click Unlock", "wait 1"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Contains("InGame [", Run("click Back", "wait 1"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(PurchaseManager.Instance.IsPurchased);
+    }
+}
+
+public class MusicJobTest : HostTest
+{
+    [Fact]
+    public void TracksPlayInTurnWithTheirNameSlidingInAndOut()
+    {
+        AudioSource music = null;
+        string first = null;
+        Assert.Contains("Track=\"", Run("wait 5.5"));
+        music = MusicManager.Instance.audio;
+        first = music.clip.name;
+        Assert.Contains("Track=\"" + first + "\"", Run("wait 0.1"));
+        Transform notifier = Find<MusicNotifier>().transform;
+        Assert.InRange(notifier.localPosition.y, 339f, 345f);
+        Run("wait 5");
+        Assert.InRange(notifier.localPosition.y, 415f, 421f);
+
+        for (int i = 0; i < 30 && music.clip.name == first; i++)
+        {
+            Run("wait 1");
+        }
+        Assert.NotEqual(first, music.clip.name);
+        Assert.True(music.isPlaying);
+
+        for (int i = 0; i < 8; i++)
+        {
+            string last = music.clip.name;
+            Run("key N");
+            Assert.NotEqual(last, music.clip.name);
+        }
+    }
+}
+
+public class SpeedPowerupJobTest : HostTest
+{
+    [Fact]
+    public void PickingItUpRaisesTheSpeedAlongItsCurveAndSpawnsItsEffect()
+    {
+        StartRound();
+        Transform far = Spawn("SpeedPowerup", 8f, 60f);
+        Transform spinner = System.Array.Find(far.GetComponentsInChildren<Transform>(), t => t.name == "Spinner");
+        Transform highlighter = System.Array.Find(far.GetComponentsInChildren<Transform>(), t => t.name == "Highlighter");
+        Quaternion spin = spinner.localRotation;
+        float height = highlighter.localPosition.y;
+        Transform near = Spawn("SpeedPowerup", 0f, 6f);
+        float speed = Runner.RunSpeed;
+
+        Run("wait 1.1");
+        Assert.False(near.gameObject.active);
+        Assert.True(Runner.RunSpeed > speed + 3f);
+        Assert.NotNull(Find<ParticleSystem>("SpeedEffect(Clone)"));
+        Assert.NotEqual(spin, spinner.localRotation);
+        Assert.NotEqual(height, highlighter.localPosition.y);
+
+        Run("wait 3");
+        Assert.InRange(Runner.RunSpeed, speed, speed + 0.2f);
+    }
+}
+
+public class EffectsJobTest : HostTest
+{
+    [Fact]
+    public void ParticlesFollowTheSpeedTheFpsShowsAndTheTrailLogsItsFields()
+    {
+        StartRound();
+        ParticleSystem power = Runner.particleSystem;
+        ParticleSystem wind = Find<WindParticleController>().particleSystem;
+        float powerRate = power.emissionRate, windRate = wind.emissionRate;
+        Spawn("SpeedPowerup", 0f, 6f);
+        string status = Run("wait 1.3");
+        Assert.True(power.emissionRate > powerRate + 10f);
+        Assert.True(wind.emissionRate > windRate + 10f);
+        Assert.Contains("FPS Display=\"16.7ms 60.00FPS\"", status);
+
+        Assert.DoesNotContain("\n\n", Log.ToString());
+        Run("wait 4");
+        Assert.Contains("\n\n", Log.ToString());
+    }
+}
+
+public class AnalyticsJobTest : HostTest
+{
+    [Fact]
+    public void RoundAndSessionTimesAreSentAtQuit()
+    {
+        StartRound();
+        Run("wait 2", "key R", "wait 1");
+        Assert.Equal("ended", Run("quit"));
+        Assert.Matches(@"Lumos: sent RoundTime=\d+\.\d\d, SessionTime=\d+\.\d\d", Log.ToString());
+    }
+}
+
+public class SharingJobTest : HostTest
+{
+    [Fact]
+    public void TheShareButtonsStayHiddenButTheirHandlersPostTheScore()
+    {
+        StartRound();
+        Run("wait 1");
+        Runner.GetComponent<Health>().Kill(null);
+        Assert.Contains("GameOverMenu [Restart Options Highscores]", Run("wait 2.5"));
+        Assert.Equal("no button Tweet is shown", Run("click Tweet"));
+
+        foreach (Button button in (Button[])Resources.FindObjectsOfTypeAll(typeof(Button)))
+        {
+            if (button.name == "Tweet" || button.name == "Facebook")
+            {
+                button.gameObject.SetActiveRecursively(true);
+            }
+        }
+        Run("click Tweet", "click Facebook");
+        int score = Mathf.FloorToInt(ScoreManager.Instance.Score);
+        Assert.True(score > 0);
+        Assert.Contains("Twitter: would post a score of " + score, Log.ToString());
+        Assert.Contains("Facebook: would post a score of " + score, Log.ToString());
+    }
+}
+
+public class CollisionDelegateJobTest : HostTest
+{
+    [Fact]
+    public void ASubscriberHearsEachTriggerAndCollisionPhase()
+    {
+        StartRound();
+        CollisionDelegate events = Runner.GetComponent<CollisionDelegate>();
+        var heard = new System.Collections.Generic.HashSet<string>();
+        events.OnTriggerEntered += other => heard.Add("trigger enter " + other.name);
+        events.OnTriggerStayed += other => heard.Add("trigger stay " + other.name);
+        events.OnTriggerExited += other => heard.Add("trigger exit " + other.name);
+        events.OnCollisionEntered += collision => heard.Add("collision enter " + collision.collider.name);
+        events.OnCollisionStayed += collision => heard.Add("collision stay " + collision.collider.name);
+        events.OnCollisionExited += collision => heard.Add("collision exit " + collision.collider.name);
+
+        Spawn("Goal", 0f, 5f);
+        Run("wait 2");
+        var rock = new GameObject("Rock");
+        rock.AddComponent<SphereCollider>().radius = 0.3f;
+        rock.AddComponent<Rigidbody>();
+        Run("wait 0.1");
+        rock.transform.position = new Vector3(10f, 0f, 0f);
+        Run("wait 0.1");
+
+        Assert.Equal(new[]
+        {
+            "collision enter Rock", "collision exit Rock", "collision stay Rock",
+            "trigger enter Goal(Clone)", "trigger exit Goal(Clone)", "trigger stay Goal(Clone)"
+        }, System.Linq.Enumerable.OrderBy(heard, s => s));
+    }
+}

@@ -77,3 +77,98 @@ public class CharacterRuleTests : GameTest
         Assert.True(character.transform.position.z > 0f);
     }
 }
+
+public class MenuStackRuleTest : HostTest
+{
+    private static string ShownWindows()
+    {
+        return string.Join(" ", System.Array.ConvertAll(FindAll<Window>(), w => w.name));
+    }
+
+    [Fact]
+    public void OnlyTheTopWindowShowsAndPoppingTheLastOneThrows()
+    {
+        Run("wait 6");
+        MenuManager menus = MenuManager.Instance;
+        menus.PushWindow(MenuManager.MenuState.Options);
+        menus.PushWindow(MenuManager.MenuState.Credits);
+        Assert.Equal("Credits", ShownWindows());
+        menus.PopWindow();
+        Assert.Equal("Options", ShownWindows());
+        menus.ChangeWindow(MenuManager.MenuState.InGame);
+        Assert.Equal("InGame", ShownWindows());
+        Assert.Throws<System.InvalidOperationException>(() => menus.PopWindow());
+        Assert.Equal("", ShownWindows());
+
+        menus.ChangeWindow(MenuManager.MenuState.MainMenu);
+        menus.PushWindow(MenuManager.MenuState.Options);
+        menus.CloseAll();
+        Assert.Equal("", ShownWindows());
+        Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => menus.ChangeWindow(MenuManager.MenuState.AuthenticateGamecenter));
+    }
+}
+
+public class ShotRuleTest : HostTest
+{
+    private static Vector3 Force(float x, float y)
+    {
+        return (Vector3)typeof(BallShotController).GetMethod("CalculateShotForce", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(Runner.GetComponent<BallShotController>(), new object[] { new Vector2(x, y) });
+    }
+
+    [Fact]
+    public void TheShotStrengthIsClampedBetweenItsLimits()
+    {
+        StartRound();
+        Assert.Equal(2f, Force(0f, 0.5f).magnitude, 3);
+        Assert.Equal(6f, Force(3.6f, 4.8f).magnitude, 3);
+        Assert.Equal(10f, Force(0f, 500f).magnitude, 3);
+    }
+
+    [Fact]
+    public void AimAssistWeighsDistanceByPriorityAndSkipsNegativeOnes()
+    {
+        StartRound();
+        Run("wait 4.5");
+        AimTarget near = Spawn("EnemyRunStraight", -4f, 30f).GetComponent<AimTarget>();
+        AimTarget far = Spawn("EnemyRunStraight", 4f, 45f).GetComponent<AimTarget>();
+        Run("wait 0.05");
+        Assert.True(Force(0f, 100f).x < 0f);
+        far.Priority = 4f;
+        Assert.True(Force(0f, 100f).x > 0f);
+        far.Priority = -1f;
+        near.Priority = 0f;
+        Assert.True(Force(0f, 100f).x < 0f);
+        near.Priority = -1f;
+        Assert.Equal(0f, Force(0f, 100f).x, 3);
+    }
+}
+
+public class LevelStreamerRuleTest : HostTest
+{
+    [Fact]
+    public void ARecycledSegmentCarriesTheOvershootSoTheSpacingStaysExact()
+    {
+        StartRound();
+        Run("wait 20");
+        float[] z = System.Array.ConvertAll(System.Array.FindAll(FindAll<Transform>(), t => t.name == "Segment(Clone)"), t => t.position.z);
+        System.Array.Sort(z);
+        Assert.True(z[0] < 0f);
+        Assert.Equal(100f, z[1] - z[0], 3);
+        Assert.Equal(100f, z[2] - z[1], 3);
+    }
+}
+
+public class GuiRuleTest : HostTest
+{
+    [Fact]
+    public void ASmallScreenGetsTheSdAtlasAndItsOwnHeight()
+    {
+        Run("wait 1");
+        Screen.width = 480;
+        Screen.height = 320;
+        Run("wait 5");
+        Assert.Equal(320, Find<UIRoot>().manualHeight);
+        Assert.Equal("Menu_sd", Find<UIAtlas>("Menu_rf").replacement.name);
+    }
+}
