@@ -81,7 +81,7 @@ public class RunAndSteerJobTest : HostTest
         float x = Runner.transform.position.x;
         Run("key Q", "wait 0.5");
         Assert.InRange(Runner.transform.position.x, x - 2.2f, x - 1.8f);
-        Run("key E", "wait 0.5");
+        Run("drag 0 0 100 0", "wait 0.5");
         Assert.InRange(Runner.transform.position.x, x - 0.2f, x + 0.2f);
 
         Run("key R");
@@ -95,6 +95,10 @@ public class RunAndSteerJobTest : HostTest
         Assert.InRange(Runner.transform.position.x, -0.01f, 0.01f);
         Run("tilt 0.5", "wait 1");
         Assert.True(Runner.transform.position.x > 1f);
+        Run("tilt 0", "wait 1.5");
+        x = Runner.transform.position.x;
+        Run("swipe -100 0", "wait 0.5");
+        Assert.InRange(Runner.transform.position.x, x - 2.2f, x - 1.8f);
     }
 }
 
