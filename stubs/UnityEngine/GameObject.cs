@@ -133,17 +133,15 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>
+        /// The components of the type on this object and the active ones below it.
+        /// </summary>
         public T[] GetComponentsInChildren<T>() where T : Component
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
         {
             var found = new List<T>();
             foreach (GameObject go in Hierarchy())
             {
-                if (includeInactive || go.activeInHierarchy)
+                if (go.activeInHierarchy)
                 {
                     foreach (Component component in go.components)
                     {
@@ -165,11 +163,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             Require(Engine.SendMessage(this, methodName, null, false), methodName, options);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
