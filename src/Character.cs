@@ -70,11 +70,11 @@ public class Character : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A short sideways step, ignored while another step is under way.
+	/// A short step across the field, whatever the heading; ignored while another step is under way.
 	/// </summary>
 	public void Dodge(Direction direction) {
 		float side = (direction == Direction.Right ? dodgeDistance : -dodgeDistance);
-		Step(transform.right * side, dodgeDuration);
+		Step(Vector3.right * side, dodgeDuration);
 	}
 
 	/// <summary>

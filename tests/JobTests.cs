@@ -77,6 +77,8 @@ public class RunAndSteerJobTest : HostTest
         Assert.True(right > 1f);
         Run("axis -1", "wait 1");
         Assert.True(Runner.transform.position.x < right);
+        Run("key E", "wait 0.5");
+        Assert.InRange(Runner.transform.position.z, -0.2f, 0.2f);
         Run("axis 0", "wait 1");
         float x = Runner.transform.position.x;
         Run("key Q", "wait 0.5");
