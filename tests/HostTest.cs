@@ -57,15 +57,7 @@ public abstract class HostTest : GameTest
 
     protected static object Get(object target, string field)
     {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                return info.GetValue(target);
-            }
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
+        return Scenes.Field(target, field).GetValue(target);
     }
 
     protected static Player Runner

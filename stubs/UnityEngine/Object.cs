@@ -48,7 +48,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = GameObjectOf(original);
             return Instantiate(original, source.transform.position, source.transform.rotation);
         }
 
@@ -58,7 +58,7 @@ namespace UnityEngine
         /// </summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = GameObjectOf(original);
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var created = new List<GameObject>();
             GameObject copy = Clone(source, null, map, created);
@@ -167,7 +167,12 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object o)
         {
-            (o as GameObject ?? ((Component)o).gameObject).keepOnLoad = true;
+            GameObjectOf(o).keepOnLoad = true;
+        }
+
+        private static GameObject GameObjectOf(Object o)
+        {
+            return o as GameObject ?? ((Component)o).gameObject;
         }
 
         /// <summary>
