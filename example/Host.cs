@@ -144,7 +144,7 @@ public sealed class Host
         return numbers;
     }
 
-    private static void Frames(int count)
+    public static void Frames(int count)
     {
         for (int i = 0; i < count && !Engine.QuitRequested; i++)
         {

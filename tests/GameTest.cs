@@ -26,14 +26,6 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
     }
 
-    protected static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            Engine.Frame();
-        }
-    }
-
     public void Dispose()
     {
         Engine.Shutdown();

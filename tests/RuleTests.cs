@@ -22,7 +22,7 @@ public class HealthRuleTests : GameTest
         health.Damage(null, 10f, DamageType.Crash);
         Assert.Equal(90f, health.CurrentHealth);
 
-        Frames(61);
+        Host.Frames(61);
         Assert.False(health.IsInvulnerable);
         health.Damage(null, 10f, DamageType.Physical);
         Assert.Equal(80f, health.CurrentHealth);
