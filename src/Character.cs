@@ -52,7 +52,7 @@ public class Character : MonoBehaviour {
 
 	public void Move(Vector3 velocity) {
 		if (fallen) {
-			return;
+			velocity = Vector3.zero;
 		}
 		this.velocity = velocity;
 		Vector3 scrolling = Vector3.forward * SingletonBehaviour<LevelStreamer>.Instance.WorldSpeed;

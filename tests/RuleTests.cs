@@ -51,7 +51,7 @@ public class CharacterRuleTests : GameTest
     [Fact]
     public void AFallenCharacterIgnoresInputUntilReset()
     {
-        new GameObject("Level").AddComponent<LevelStreamer>().enabled = false;
+        new GameObject("Level").AddComponent<LevelStreamer>().Set("worldSpeed", -6f).enabled = false;
         Character character = new GameObject("Runner").AddComponent<Character>();
         int falls = 0;
         character.OnFellDown += () => falls++;
@@ -68,13 +68,14 @@ public class CharacterRuleTests : GameTest
 
         Assert.Equal(1, falls);
         Assert.Equal(Vector3.zero, character.Velocity);
-        Assert.Equal(Vector3.zero, character.transform.position);
+        Vector3 carriedBack = new Vector3(0f, 0f, -6f * Time.deltaTime);
+        Assert.Equal(carriedBack, character.transform.position);
         Assert.Equal(lying, character.transform.rotation);
 
         character.Reset();
-        character.Move(Vector3.forward * 6f);
-        Assert.Equal(6f, character.Velocity.z);
-        Assert.True(character.transform.position.z > 0f);
+        character.Move(Vector3.forward * 12f);
+        Assert.Equal(12f, character.Velocity.z);
+        Assert.True(character.transform.position.z > carriedBack.z);
     }
 }
 
