@@ -8,9 +8,7 @@ public class PurchaseManager : SingletonBehaviour<PurchaseManager>
     public enum ErrorCode
     {
         Success,
-        StoreNotAvailable,
-        Cancelled,
-        Failed
+        StoreNotAvailable
     }
 
     private bool isPurchased;
@@ -32,11 +30,8 @@ public class PurchaseManager : SingletonBehaviour<PurchaseManager>
             case ErrorCode.Success:
                 return "Thank you! The full version is unlocked.";
             case ErrorCode.StoreNotAvailable:
-                return "The store is not available.";
-            case ErrorCode.Cancelled:
-                return "The purchase was cancelled.";
             default:
-                return "The purchase failed.";
+                return "The store is not available.";
         }
     }
 

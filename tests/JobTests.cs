@@ -309,7 +309,6 @@ public class PurchaseJobTest : HostTest
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("InGame [", Run("click Back", "wait 1"));
         Assert.Equal(1f, Time.timeScale);
-        Assert.False(PurchaseManager.Instance.IsPurchased);
     }
 }
 

@@ -35,10 +35,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;

@@ -1,5 +1,5 @@
 // Stand-in for the engine's UnityEngine.Object (the engine is not available here): names, the
-// engine's null test for destroyed objects, Instantiate, Destroy and the object searches.
+// engine's null test for destroyed objects, Instantiate, DestroyImmediate and the object searches.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -142,11 +142,6 @@ namespace UnityEngine
                     field.SetValue(target, value);
                 }
             }
-        }
-
-        public static void Destroy(Object o)
-        {
-            DestroyImmediate(o);
         }
 
         public static void DestroyImmediate(Object o)

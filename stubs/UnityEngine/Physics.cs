@@ -7,17 +7,12 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force,
-        Acceleration,
-        Impulse,
-        VelocityChange
+        Impulse
     }
 
     public enum RigidbodyInterpolation
     {
-        None,
-        Interpolate,
-        Extrapolate
+        None
     }
 
     public class PhysicMaterial
@@ -74,7 +69,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.deltaTime;
+            velocity += force / mass;
         }
 
         public void MovePosition(Vector3 position)
