@@ -158,7 +158,7 @@ public class BallShotController : MonoBehaviour {
 		ball.DespawnAfterDelay();
 
 		// just add the velocity of the ball that we already have
-		ball.rigidbody.AddForce(forcePrepared + this.character.Velocity * rigidbody.mass, ForceMode.Impulse);
+		ball.rigidbody.AddForce(forcePrepared + this.character.Velocity * ball.rigidbody.mass, ForceMode.Impulse);
 
 		// Cleared only after the impulse, so Update goes back to counting toward the next spawn.
 		canShoot = false;
@@ -253,7 +253,7 @@ public class BallShotController : MonoBehaviour {
 		userAimDirection.Normalize();
 
 		Vector3 shot = userAimDirection * shotStrength;
-		shot -= Vector3.right * this.character.Velocity.x * rigidbody.mass;
+		shot -= Vector3.right * this.character.Velocity.x * ballTransform.rigidbody.mass;
 		return shot;
 	}
 

@@ -75,15 +75,13 @@ public class Health : MonoBehaviour
         {
             // Clamps to zero, so overkill never leaves negative health.
             currentHealth = 0f;
+            isDead = true;
 
             if (OnDeath != null)
             {
-                // OnDeath fires before isDead is set, so a handler that deals damage can run
-                // Damage again and fire OnDeath twice.
+                // isDead is already set, so a handler that deals damage here is ignored.
                 OnDeath(this, damage);
             }
-            
-            isDead = true;
         }
 
         // Also fires on the killing blow, after OnDeath.

@@ -22,7 +22,7 @@ public class ScreenFader : SingletonBehaviour<ScreenFader>
 
     public void Fade(float opacity, float duration, Action<float> completionHandler)
     {
-        StopCoroutine("Fade");
+        StopAllCoroutines();
         StartCoroutine(FadeAsync(opacity, duration, completionHandler));
     }
 

@@ -7,11 +7,11 @@ public class ScrollingTrailRenderer : MonoBehaviour {
 
 	private TrailRenderer trail;
 	private const System.Reflection.BindingFlags flags =
-		System.Reflection.BindingFlags.Instance;
+		System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
 	
 	private void Start() {
 		trail = GetComponent<TrailRenderer>();
-		// Only instance fields are listed; declared public and non-public flags are not given.
+		// Lists the public and non-public instance fields.
 		var type = trail.GetType();
 		var members = type.GetFields(flags);
 		string memberString = string.Empty;

@@ -38,6 +38,13 @@ public class GameStartJobTest : HostTest
         Assert.Contains("Leaderboard sign-in refused", Log.ToString());
         Assert.Equal(768, Find<UIRoot>().manualHeight);
         Assert.Equal("Menu_hd", Find<UIAtlas>("Menu_rf").replacement.name);
+
+        // A new fade stops the one still running.
+        ScreenFader.Instance.Fade(1f, 1f, null);
+        Run("wait 0.1");
+        ScreenFader.Instance.Fade(0.5f, 0.2f, null);
+        Run("wait 1.5");
+        Assert.Equal(0.5f, fade.alpha);
     }
 }
 
@@ -119,6 +126,8 @@ public class ShootJobTest : HostTest
         Run("drag 0 0 0 100", "wait 0.5");
         Assert.Null(ball.transform.parent);
         Assert.True(ball.rigidbody.velocity.x > 0.5f);
+        // The ball carries the runner's velocity on top of the shot's 10 / 0.5 kg.
+        Assert.Equal(20f, (ball.rigidbody.velocity - Runner.GetComponent<Character>().Velocity).magnitude, 1);
         Run("wait 1.5");
         Assert.True(enemy.IsDead);
 
@@ -387,7 +396,9 @@ public class EffectsJobTest : HostTest
 
         Assert.DoesNotContain("\n\n", Log.ToString());
         Run("wait 4");
-        Assert.Contains("\n\n", Log.ToString());
+        System.Reflection.FieldInfo[] fields = typeof(TrailRenderer).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+        Assert.NotEmpty(fields);
+        Assert.Contains("\n" + string.Join("\n", System.Array.ConvertAll(fields, f => f.Name)) + "\n\n", Log.ToString());
     }
 }
 

@@ -33,7 +33,8 @@ public class HealthRuleTests : GameTest
     {
         Health health = NewHealth();
         int deaths = 0, changes = 0;
-        health.OnDeath += (h, d) => deaths++;
+        // A chain reaction: the death handler deals damage to the same object.
+        health.OnDeath += (h, d) => { if (++deaths == 1) h.Damage(null, 10f, DamageType.Crash); };
         health.OnHealthChanged += (h, d) => changes++;
 
         health.Damage(null, 150f, DamageType.Crash);
@@ -121,6 +122,7 @@ public class ShotRuleTest : HostTest
     public void TheShotStrengthIsClampedBetweenItsLimits()
     {
         StartRound();
+        Run("wait 4.5");
         Assert.Equal(2f, Force(0f, 0.5f).magnitude, 3);
         Assert.Equal(6f, Force(3.6f, 4.8f).magnitude, 3);
         Assert.Equal(10f, Force(0f, 500f).magnitude, 3);
