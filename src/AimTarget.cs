@@ -36,6 +36,10 @@ public class AimTarget : MonoBehaviour {
 	}
 
 	private void Update() { 
+		// A frame with no time passing keeps the last velocity.
+		if (Time.deltaTime <= 0.0f) {
+			return;
+		}
 		// Adds the world speed back in, so velocity covers both the target's own motion and the
 		// scrolling.
 		velocity = ((this.transform.position - lastPosition) / Time.deltaTime) + Vector3.forward * SingletonBehaviour<LevelStreamer>.Instance.WorldSpeed;
@@ -43,10 +47,12 @@ public class AimTarget : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pool callback: a reused target gets its default priority back.
+	/// Pool callback: a reused target gets its default priority back, and its velocity is measured
+	/// from where it spawned.
 	/// </summary>
 	private void OnSpawned() {
 		priority = defaultPriority;
+		lastPosition = this.transform.position;
 	}
 
 	/// <summary>

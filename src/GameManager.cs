@@ -211,11 +211,13 @@ public class GameManager : SingletonBehaviour<GameManager> {
     }
 
     /// <summary>
-    /// Unlike PauseSmooth, this freezes time at once and shows the pause menu itself.
+    /// Unlike PauseSmooth, this freezes time at once and shows the pause menu itself; it also
+    /// cancels a running time-scale ramp.
     /// </summary>
     public void Pause()
     {
         state = GameState.Paused;
+        StopAllCoroutines();
         Time.timeScale = 0;
         
         SingletonBehaviour<MenuManager>.Instance.ChangeWindow(MenuManager.MenuState.PauseMenu);

@@ -9,6 +9,7 @@ public class PlayerKeyboardInput : MonoBehaviour, LanneRo.LacrosseDodge.Input.IP
 	private BallShotController shotController;
 
 	private bool canSwipe = false;
+	private bool swipeBegun = false;
 	private Vector2 swipeStartPosition;
 	[SerializeField]
 	private float swipeAngleLimit = 40.0f;
@@ -69,6 +70,7 @@ public class PlayerKeyboardInput : MonoBehaviour, LanneRo.LacrosseDodge.Input.IP
 	}
 
 	private void OnFingerMoveBegin(int fingerIndex, Vector2 fingerPos) {
+		swipeBegun = canSwipe;
 		if (!canSwipe) {
 			return;
 		}
@@ -76,7 +78,7 @@ public class PlayerKeyboardInput : MonoBehaviour, LanneRo.LacrosseDodge.Input.IP
 	}
 
 	private void OnFingerMoveEnd(int fingerIndex, Vector2 fingerPos) {
-		if (!canSwipe) {
+		if (!canSwipe || !swipeBegun) {
 			return;
 		}
 		Vector2 pos = fingerPos;
@@ -95,7 +97,8 @@ public class PlayerKeyboardInput : MonoBehaviour, LanneRo.LacrosseDodge.Input.IP
 			player.Dodge(dodgeDirection);
 		}
 
-		// Blocks new swipe begins and ends for swipeDelay seconds, 0.1 by default.
+		// Blocks new swipe begins and ends for swipeDelay seconds, 0.1 by default; a drag begun in
+		// that time is ignored when it ends.
 		DelaySwipe(swipeDelay);
 	}
 

@@ -58,7 +58,7 @@ public class RandomSoundTrigger : MonoBehaviour {
 	}
 
 	AudioClip GetRandomTrack(AudioClip[] tracks) {
-		int index = random.Next(tracks.Length - 1);
+		int index = random.Next(tracks.Length);
 
 		// don't use the same track twice
 		if (index == lastRandomTrack)
