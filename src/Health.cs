@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -20,6 +21,8 @@ public class Health : MonoBehaviour
     private float currentHealth;
 
     private DamageType invulnerableType;
+
+    private readonly Dictionary<DamageType, float> invulnerableUntil = new Dictionary<DamageType, float>();
 
     private bool isDead;
     
@@ -47,6 +50,7 @@ public class Health : MonoBehaviour
     public void Reset()
     {
         invulnerableType = defaultInvulnerability;
+        invulnerableUntil.Clear();
         isDead = false;
         currentHealth = health;
     }
@@ -103,8 +107,7 @@ public class Health : MonoBehaviour
     }
 
     /// <summary>
-    /// Overlapping calls for the same flag are not counted: the first one to expire removes the
-    /// flag while later ones are still running.
+    /// Overlapping calls for the same flag keep it until the one that ends last has expired.
     /// </summary>
     public void AddInvulnerability(DamageType type, float duration)
     {
@@ -118,9 +121,23 @@ public class Health : MonoBehaviour
             OnInvulnerabilityAdded(this, type);
         }
 
+        float until = Time.time + time;
+        if (!invulnerableUntil.ContainsKey(type) || invulnerableUntil[type] < until)
+        {
+            invulnerableUntil[type] = until;
+        }
+
         // The flag is set after the Added event, so handlers still see the earlier state.
         FlagsHelper.Set(ref invulnerableType, type);
         yield return new WaitForSeconds(time);
+
+        // A call that ends later keeps the flag, and removes it itself.
+        float last;
+        if (invulnerableUntil.TryGetValue(type, out last) && last > until)
+        {
+            yield break;
+        }
+
         FlagsHelper.Unset(ref invulnerableType, type);
 
         if (OnInvulnerabilityRemoved != null)
