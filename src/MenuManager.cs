@@ -80,7 +80,7 @@ public class MenuManager : SingletonBehaviour<MenuManager> {
 
     void Update()
     {
-        if (menuStack.Count < 0)
+        if (menuStack.Count > 0)
         {
             Window current = menuStack.Peek();
             if (current)
