@@ -14,6 +14,7 @@ public class ShaderManager : MonoBehaviour {
     /// </summary>
     public void setMaximumLODValue(int maximumLOD)
     {
+        Shader.globalMaximumLOD = maximumLOD;
         if (shaders != null)
         {
             foreach (Shader shader in shaders)
